@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class PreExitAction : EnterGameStateAction
+{
+
+    public float DelayTime;
+
+    public PreExitAction()
+    {
+    }
+
+    /// <summary>
+    /// Escape quits during the wait. Otherwise the targets are entered once DelayTime seconds have
+    /// passed since EnterTime.
+    /// </summary>
+    protected override void OnUpdate()
+    {
+        if (UnitySingleton<InputHelper>.Instance.GetKey(KeyCode.Escape))
+        {
+            Application.Quit();
+            return;
+        }
+        if (Time.time - EnterTime > DelayTime)
+        {
+            EnterGameState();
+        }
+    }
+}
