@@ -23,28 +23,11 @@ public abstract class SceneTest : IDisposable
     }
 
     /// <summary>
-    /// An object under parent, or else an inactive root, as a host builds a scene before activating it.
-    /// </summary>
-    protected static GameObject Build(string name, GameObject parent = null)
-    {
-        GameObject gameObject = new GameObject(name);
-        if (parent == null)
-        {
-            gameObject.SetActive(false);
-        }
-        else
-        {
-            gameObject.transform.parent = parent.transform;
-        }
-        return gameObject;
-    }
-
-    /// <summary>
     /// An inactive "Root" with the mediator and a T, logging "+name" on enter and "-name" on leave.
     /// </summary>
     protected T Root<T>() where T : GameState
     {
-        GameObject root = Build("Root");
+        GameObject root = Engine.Build("Root", null);
         GameStateMediator mediator = root.AddComponent<GameStateMediator>();
         mediator.OnEnterStateNotify = state => log.Add("+" + state.GetFullStateName());
         mediator.OnLeaveStateNotify = state => log.Add("-" + state.GetFullStateName());
@@ -53,7 +36,7 @@ public abstract class SceneTest : IDisposable
 
     protected static T State<T>(string name, GameState parent) where T : GameState
     {
-        return Build(name, parent.gameObject).AddComponent<T>();
+        return Engine.Build(name, parent.gameObject).AddComponent<T>();
     }
 
     /// <summary>

@@ -339,6 +339,24 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// An object under parent, or else an inactive root, as a scene is built before it is
+        /// activated.
+        /// </summary>
+        public static GameObject Build(string name, GameObject parent)
+        {
+            GameObject gameObject = new GameObject(name);
+            if (parent == null)
+            {
+                gameObject.SetActive(false);
+            }
+            else
+            {
+                gameObject.transform.parent = parent.transform;
+            }
+            return gameObject;
+        }
+
+        /// <summary>
         /// Holds the key for one frame.
         /// </summary>
         public static void Hold(KeyCode key)
