@@ -10,6 +10,13 @@ public class PreExitAction : EnterGameStateAction
     }
 
     /// <summary>
+    /// Left empty so entering does not move on at once; the targets wait for DelayTime.
+    /// </summary>
+    protected override void OnEnter()
+    {
+    }
+
+    /// <summary>
     /// Escape quits during the wait. Otherwise the targets are entered once DelayTime seconds have
     /// passed since EnterTime.
     /// </summary>
