@@ -388,11 +388,13 @@ namespace UnityEngine
 
         private static void Broadcast(string message)
         {
+            // Start goes to the behaviours not started yet, every other message to those started.
+            bool isStart = message == "Start";
             foreach (GameObject gameObject in objects.ToArray())
             {
                 foreach (MonoBehaviour behaviour in gameObject.GetComponents<MonoBehaviour>())
                 {
-                    if (Application.hasQuit || !gameObject.activeInHierarchy || !behaviour.enabled || behaviour.started != (message != "Start"))
+                    if (Application.hasQuit || !gameObject.activeInHierarchy || !behaviour.enabled || behaviour.started == isStart)
                     {
                         continue;
                     }
