@@ -47,9 +47,9 @@ public class MyTrackableEventHandler : MonoBehaviour,ITrackableEventHandler
     public void Clean ()
     {
         // DestroyImmediate runs at once, removing every child attached under this target, such as
-        // objects parented by SyncARCameraTranform.
-        foreach (Transform trans in this.transform) {
-            DestroyImmediate (trans.gameObject);
+        // objects parented by SyncARCameraTranform; walking from the last keeps the indices valid.
+        for (int i = this.transform.childCount - 1; i >= 0; i--) {
+            DestroyImmediate (this.transform.GetChild (i).gameObject);
         }
     }
 }

@@ -82,7 +82,7 @@ namespace UnityEngine
         {
             obj.destroyed = true;
             GameObject gameObject = obj as GameObject;
-            if (gameObject == null)
+            if (ReferenceEquals(gameObject, null))
             {
                 return;
             }
@@ -215,6 +215,16 @@ namespace UnityEngine
                 }
                 Engine.Wake(gameObject);
             }
+        }
+
+        public int childCount
+        {
+            get { return children.Count; }
+        }
+
+        public Transform GetChild(int index)
+        {
+            return children[index];
         }
 
         /// <summary>
