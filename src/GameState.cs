@@ -74,7 +74,7 @@ public class GameState : MonoBehaviour{
         
         // A false return cancels the change. Entering a child does not call Leave on
         // LastEnterState.
-        if (AfterEnterChildState(stateName) == false)
+        if (BeforeEnterChildState(stateName) == false)
         {
             return;
         }
@@ -84,15 +84,15 @@ public class GameState : MonoBehaviour{
         LastEnterState = enterState;
 
         // Runs after the child has entered and marks this state active as well.
-        BeforeEnterChildState();
+        AfterEnterChildState();
     }
 
-    protected virtual bool AfterEnterChildState(string stateName)
+    protected virtual bool BeforeEnterChildState(string stateName)
     {
         return true;
     }
 
-    protected virtual void BeforeEnterChildState()
+    protected virtual void AfterEnterChildState()
     {
         Active = true;
     }

@@ -14,7 +14,7 @@ public class GameStateUnique : GameState
     /// 激活子状态之前，先离开之前的一样子状态
     /// </summary>
     /// <param name="stateName"></param>
-    protected override bool AfterEnterChildState(string stateName)
+    protected override bool BeforeEnterChildState(string stateName)
     {
         // Returning false stops the child from being entered; otherwise the previous child is left
         // first, so at most one child stays active.
