@@ -113,7 +113,7 @@ public class GameStateSerialUnique : GameStateUnique
     {
         // With 3 states the index may reach 3 and still return true here; Next reads this after
         // incrementing, so index 3 counts as past the end.
-        return currentStateIndex < sortedStates.Count ? true : false; 
+        return currentStateIndex < sortedStates.Count;
     }
 
     /// <summary>
@@ -122,7 +122,7 @@ public class GameStateSerialUnique : GameStateUnique
     /// <returns><c>true</c>, if previous was cans, <c>false</c> otherwise.</returns>
     public bool CanPrevious()
     {
-        return currentStateIndex > 0 ? true : false;    
+        return currentStateIndex > 0;
     }
 
     /// <summary>
@@ -132,7 +132,7 @@ public class GameStateSerialUnique : GameStateUnique
     public bool CanRePlay()
     {
         // Index 0 returns false here even though RePlay would accept it.
-        return (currentStateIndex > 0 && currentStateIndex < sortedStates.Count) ? true : false;
+        return currentStateIndex > 0 && currentStateIndex < sortedStates.Count;
     }
 
     public void Next()
@@ -169,7 +169,6 @@ public class GameStateSerialUnique : GameStateUnique
     public GameState CurrentState()
     {
         // Throws when the index is -1 or past the end; check CanRePlay or the index first.
-        var state = sortedStates.ElementAt(currentStateIndex).Value;   
-        return state;
+        return sortedStates.ElementAt(currentStateIndex).Value;
     }
 }
