@@ -1,10 +1,6 @@
 public class ActiveCurrentGameStateAction : GameStateAction
 {
 
-    public ActiveCurrentGameStateAction()
-	{
-	}
-	
 	/// <summary>
 	/// Enters the owning state on Start without waiting for a parent to enter it.
 	/// </summary>

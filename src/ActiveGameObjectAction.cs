@@ -7,10 +7,6 @@ public class ActiveGameObjectAction : GameStateAction
 {
     public GameObject TargetObject;
 
-    public ActiveGameObjectAction()
-    {
-    }
-
     protected override void OnEnter()
     {
         if (TargetObject == null)

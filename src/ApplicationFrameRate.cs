@@ -7,10 +7,6 @@ public class ApplicationFrameRate : MonoBehaviour
     /// </summary>
     public int FrameRate = 45;
 
-    public ApplicationFrameRate()
-    {
-    }
-
     void Awake()
     {
         Application.targetFrameRate = FrameRate;

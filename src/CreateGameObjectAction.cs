@@ -9,11 +9,6 @@ public class CreateGameObjectAction : GameStateAction
     public float CreateDelayTime;
     private GameObject _CreateObject;
 
-	public CreateGameObjectAction()
-	{
-		
-	}
-
     /// <summary>
     /// The prefab is instantiated from a Resources path CreateDelayTime seconds after enter.
     /// </summary>

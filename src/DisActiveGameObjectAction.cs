@@ -8,10 +8,6 @@ public class DisActiveGameObjectAction : GameStateAction
     /// </summary>
     public bool OnLeaveReset = true;
 
-    public DisActiveGameObjectAction()
-    {
-    }
-
     protected override void OnEnter()
     {
         if (TargetObject == null)

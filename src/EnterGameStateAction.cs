@@ -4,10 +4,6 @@ public class EnterGameStateAction : GameStateAction
 {
     public string[] GameStateNames;
 
-    public EnterGameStateAction()
-    {
-    }
-
     protected override void OnEnter()
     {
         EnterGameState();

@@ -19,10 +19,6 @@ public class GameState : MonoBehaviour{
 
     private string fullStateName = string.Empty;
 
-	public GameState()
-	{
-	}
-
     protected virtual void Awake()
     {
         // Only direct children are registered, keyed by object name. Two children with the same

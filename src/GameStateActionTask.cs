@@ -4,10 +4,6 @@ public class GameStateActionTask : GameStateAction
 {
     public bool IsFinish;
 
-	public GameStateActionTask()
-	{
-	}
-
     /// <summary>
     /// Reset runs before the base Enter so each entry starts unfinished.
     /// </summary>

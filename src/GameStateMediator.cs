@@ -10,10 +10,6 @@ public class GameStateMediator : UnitySingleton<GameStateMediator>
 
     public GameState Root { get; private set; }
 
-	public GameStateMediator()
-	{
-	}
-
     /// <summary>
     /// Does nothing when there is no instance or no root. Paths are resolved from the root.
     /// </summary>

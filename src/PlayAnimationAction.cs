@@ -7,10 +7,6 @@ public class PlayAnimationAction : EnterGameStateAction {
 
     public Animation TargetAnimation;
 
-    public PlayAnimationAction()
-    {
-    }
-
     protected override void OnEnter()
     {
         TargetAnimation.Play();

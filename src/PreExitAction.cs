@@ -5,10 +5,6 @@ public class PreExitAction : EnterGameStateAction
 
     public float DelayTime;
 
-    public PreExitAction()
-    {
-    }
-
     /// <summary>
     /// Left empty so entering does not move on at once; the targets wait for DelayTime.
     /// </summary>

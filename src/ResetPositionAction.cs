@@ -8,11 +8,6 @@ public class ResetPositionAction : GameStateAction
 	public Vector3 ResetPosition = Vector3.zero;
     public Vector3 ResetRotation = Vector3.zero;
 
-	public ResetPositionAction()
-	{
-		
-	}
-
     /// <summary>
     /// Captured in Start, so with IsTargetOriginPosition the start-up pose replaces the inspector
     /// values and is restored on every enter.

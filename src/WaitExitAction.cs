@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class WaitExitAction : EnterGameStateAction {
 
-    public WaitExitAction()
-	{
-	}
-
 	/// <summary>
 	/// Left empty so entering does nothing; the targets wait for Escape.
 	/// </summary>

@@ -5,10 +5,6 @@ public class WaitTimeToGameStateAction : EnterGameStateAction
 
 	public float delayTime;
 
-	public WaitTimeToGameStateAction()
-	{
-	}
-
 	protected override void OnEnter()
 	{
 	}
